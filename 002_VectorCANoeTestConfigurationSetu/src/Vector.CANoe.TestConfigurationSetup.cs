@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters;
-using System.ComponentModel;
 using System.Windows.Forms;
 
 using Vector.CANalyzer;
