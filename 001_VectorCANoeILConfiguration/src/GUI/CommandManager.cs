@@ -3,9 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
-using DevComponents.DotNetBar;
-using DevExpress.XtraGrid;
-using DevExpress.XtraGrid.Views.Grid;
 using Vector.CANoe.ILConfiguration.UnboundGrids;
 using Vector.CANoe.ILConfiguration.Model;
 
@@ -97,8 +94,8 @@ namespace Vector.CANoe.ILConfiguration.GUI
         {
             // The group name is taken in one form and the device name in another (false versus
             // true), then both are filled into the resource format.
-            var groupName = ItemTypeHelper.GetDisplayNameOfItemType(configProvider.GetItemType(ItemType.DeviceGroup), false);
-            var itemName = ItemTypeHelper.GetDisplayNameOfItemType(configProvider.GetItemType(ItemType.Device), true);
+            var groupName = ItemTypeHelper.GetDisplayNameOfItemType(configProvider.GetItemType(ItemTypeIndex.Primary), false);
+            var itemName = ItemTypeHelper.GetDisplayNameOfItemType(configProvider.GetItemType(ItemTypeIndex.Secondary), true);
 
             return string.Format(Properties.Resources.CmdSuffixAll, groupName, itemName);
         }

@@ -8,9 +8,24 @@ namespace Vector.CANoe.ILConfiguration.GUI
     /// Rebuilds every property of the row from its database value, which discards any edits.
     /// </summary>
     class MenuCommandResetToDatabase
-        : IMenuCommand
+        : MenuCommandBase
     {
-        public void Execute(ViewGridItem item)
+        public override string CaptionInContextMenu
+        {
+            get { return Properties.Resources.CmdResetToDatabase; }
+        }
+
+        public override string CaptionInMenu
+        {
+            get { return Properties.Resources.CmdResetToDatabaseInMenu; }
+        }
+
+        public override bool IsAvailable(ViewGridItem item)
+        {
+            return item != null;
+        }
+
+        public override void Execute(ViewGridItem item)
         {
             var dictNew = new SortedDictionary<uint, ModelProperty>();
 
@@ -47,7 +62,7 @@ namespace Vector.CANoe.ILConfiguration.GUI
             item.ModelItem.columnData = dictNew;
         }
 
-        public bool CanExecute(ViewGridItem item)
+        public override bool CanExecute(ViewGridItem item)
         {
             // Offered only when the row has changes.
             return item.ModelItem.IsDirty;

@@ -5,9 +5,24 @@ using Vector.CANoe.ILConfiguration.UnboundGrids;
 namespace Vector.CANoe.ILConfiguration.GUI
 {
     class MenuCommandResetToDefault
-        : IMenuCommand
+        : MenuCommandBase
     {
-        public void Execute(ViewGridItem item)
+        public override string CaptionInContextMenu
+        {
+            get { return Properties.Resources.CmdResetToDefault; }
+        }
+
+        public override string CaptionInMenu
+        {
+            get { return Properties.Resources.CmdResetToDefaultInMenu; }
+        }
+
+        public override bool IsAvailable(ViewGridItem item)
+        {
+            return item != null;
+        }
+
+        public override void Execute(ViewGridItem item)
         {
             foreach (var mkvp in item.ModelItem.columnData)
             {
@@ -31,7 +46,7 @@ namespace Vector.CANoe.ILConfiguration.GUI
             }
         }
 
-        public bool CanExecute(ViewGridItem item)
+        public override bool CanExecute(ViewGridItem item)
         {
             // Offered only when at least one value differs from its default.
             return !item.ModelItem.IsDefault;

@@ -257,6 +257,39 @@ namespace Vector.CANoe.ILConfiguration.Model
         public abstract object InternalValue { get; }
         public abstract object DatabaseValue { get; }
 
+        /// <summary>
+        /// Checks the value against its definition: a number must lie within minValue..maxValue
+        /// where the definition gives a range (minValue below maxValue), and an enum value must be
+        /// one of the symbolic values where there are any.
+        /// </summary>
+        /// <param name="errorMessage">Tells why the value is refused.</param>
+        /// <returns><c>true</c> if the value may stay.</returns>
+        public bool Validate(ref string errorMessage)
+        {
+            NumericalPropertyDefinitionWrapper numConfig = this.Configuration as NumericalPropertyDefinitionWrapper;
+            if (numConfig == null || this.InternalValue == null)
+            {
+                return true;
+            }
+
+            NumericalPropertyDefinition definition = numConfig.wrappedProperty;
+            double value = Convert.ToDouble(this.InternalValue);
+            if (definition.minValue < definition.maxValue && (value < definition.minValue || value > definition.maxValue))
+            {
+                errorMessage = String.Format(Properties.Resources.ErrValueOutOfRange, value, definition.minValue, definition.maxValue);
+                return false;
+            }
+
+            if (numConfig.HasSymbolicValues && numConfig.ValueCollectionNum2SymAndType.Count > 0 &&
+                (value < 0 || !numConfig.ValueCollectionNum2SymAndType.ContainsKey((uint)value)))
+            {
+                errorMessage = String.Format(Properties.Resources.ErrValueNoSymbol, value);
+                return false;
+            }
+
+            return true;
+        }
+
         private class PropertyInt : ModelProperty
         {
             bool displayAsHex = false;
