@@ -28,6 +28,9 @@ namespace Vector.CANoe.ILConfiguration.GUI
         private CommandManager commandManager;
         private MainControl mainControl;
 
+        /// <summary>Set when the window was disposed while it was shown.</summary>
+        private bool disposeWhenClosed;
+
         /// <summary>The frames of the model, each with its signals as children.</summary>
         private readonly List<ViewGridItem> frames = new List<ViewGridItem>();
 
@@ -92,8 +95,21 @@ namespace Vector.CANoe.ILConfiguration.GUI
                 this.mainControl.BringToFront();
                 this.mainControl.Init(ref this.guiSettings, ref configProvider, this.frames.Cast<IGridItem>(),
                     propertiesLayer1, propertiesLayer2, this.contextMenu);
-                this.mainControl.ApplyGUISettings();
             }
+        }
+
+        /// <summary>
+        /// Shows the window modally; a window that was disposed while it was shown is disposed
+        /// once it closed.
+        /// </summary>
+        public new DialogResult ShowDialog(IWin32Window owner)
+        {
+            DialogResult result = base.ShowDialog(owner);
+            if (this.disposeWhenClosed)
+            {
+                this.Dispose();
+            }
+            return result;
         }
 
         /// <summary>
@@ -299,6 +315,19 @@ namespace Vector.CANoe.ILConfiguration.GUI
         #region Event Handling
 
         /// <summary>
+        /// Applies the stored layout once the window is laid out, so that the splitters keep it.
+        /// </summary>
+        protected override void OnLoad(EventArgs e)
+        {
+            base.OnLoad(e);
+            if (this.mainControl != null)
+            {
+                this.PerformLayout();
+                this.mainControl.ApplyGUISettings();
+            }
+        }
+
+        /// <summary>
         /// Fills the grids' context menu with the commands for the selection.
         /// </summary>
         private void OnContextMenuOpening(object sender, CancelEventArgs e)
@@ -369,6 +398,14 @@ namespace Vector.CANoe.ILConfiguration.GUI
 
         protected override void Dispose(bool disposing)
         {
+            // A modal loop doesn't end when its window is disposed (under Mono), so a window that
+            // is still shown is closed first and disposed once ShowDialog returned.
+            if (disposing && this.Visible)
+            {
+                this.disposeWhenClosed = true;
+                this.Close();
+                return;
+            }
             if (disposing && (components != null))
             {
                 components.Dispose();

@@ -333,14 +333,18 @@ namespace Vector.CANoe.ILConfiguration.Model
                 {
                     var newValue = this.value;
 
-                    // In hex mode only strings are taken. Any other input, null included, leaves
-                    // the value unchanged.
+                    // In hex mode text is read as hex and a boxed int, such as the hex DefaultValue,
+                    // is taken as it is. Any other input, null included, leaves the value unchanged.
                     if (displayAsHex)
                     {
                         var valueAsString = value as string;
                         if (valueAsString != null)
                         {
                             newValue = ConversionHelper.StringToHex(valueAsString);
+                        }
+                        else if (value is int)
+                        {
+                            newValue = (int)value;
                         }
                     }
                     else

@@ -125,6 +125,26 @@ namespace Vector.CANoe.ILConfiguration.UnboundGrids
         }
 
         /// <summary>
+        /// Tells the user why an edit was refused, once the edit has ended, and gives the focus
+        /// back to the edited control.
+        /// </summary>
+        public static void Refuse(Control owner, Control edited, string message)
+        {
+            if (!owner.IsHandleCreated)
+            {
+                ShowRefusal(owner, message);
+                return;
+            }
+
+            owner.BeginInvoke((Action)(() =>
+            {
+                ShowRefusal(owner, message);
+                // Mono gives the focus back to no control
+                edited.Focus();
+            }));
+        }
+
+        /// <summary>
         /// Gives the property the new value and lets the validator check it. If the validator
         /// refuses, or the property doesn't take the value, the old value is put back.
         /// </summary>

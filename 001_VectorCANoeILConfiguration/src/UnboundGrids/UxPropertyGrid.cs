@@ -120,18 +120,9 @@ namespace Vector.CANoe.ILConfiguration.UnboundGrids
             {
                 this.OnPropertyChanged(EventArgs.Empty);
             }
-            else if (this.IsHandleCreated)
-            {
-                this.BeginInvoke((Action)(() =>
-                {
-                    GridEditHelper.ShowRefusal(this, message);
-                    // Mono gives the focus back to no control
-                    this.propertyGrid.Focus();
-                }));
-            }
             else
             {
-                GridEditHelper.ShowRefusal(this, message);
+                GridEditHelper.Refuse(this, this.propertyGrid, message);
             }
         }
 
