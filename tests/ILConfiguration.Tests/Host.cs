@@ -74,14 +74,17 @@ namespace Vector.CANoe.ILConfiguration.Tests
                         timer.Start();
                         return;
                     }
+                    Window window = new Window(form);
                     try
                     {
-                        act(new Window(form));
+                        act(window);
                     }
                     catch (Exception ex)
                     {
                         failure = ex;
                     }
+                    // Mono would paint a drop-down left open after its tool strip is gone, and fail
+                    window.Part<ToolStripDropDownButton>("resetButton").HideDropDown();
                     if (form.IsDisposed)
                         timer.Start();
                     else if (form.Visible)
@@ -90,10 +93,11 @@ namespace Vector.CANoe.ILConfiguration.Tests
                 timer.Start();
                 try
                 {
+                    IILDataProvider data = config as IILDataProvider ?? Database;
                     if (ecuName == null)
-                        Component.ShowWindow(IntPtr.Zero, config ?? Database, Database, Application);
+                        Component.ShowWindow(IntPtr.Zero, config ?? Database, data, Application);
                     else
-                        Component.ShowWindow(IntPtr.Zero, config ?? Database, Database, Application, ecuName);
+                        Component.ShowWindow(IntPtr.Zero, config ?? Database, data, Application, ecuName);
                 }
                 catch (NullReferenceException) when (stuck)
                 {
@@ -138,6 +142,56 @@ namespace Vector.CANoe.ILConfiguration.Tests
         public ItemType GetItemType(int layer) => database.GetItemType(layer);
         public PropertyDefinitionBase[] GetPropertyDefinitionsForItems(int layer) => database.GetPropertyDefinitionsForItems(layer);
         public TopLevelItem[] GetTopLevelItems() => database.GetTopLevelItems();
+    }
+
+    /// <summary>The host's database with a second enum attribute on frames, GenMsgFastOnStart = 1 on each.</summary>
+    internal sealed class FastOnStart : IILConfigurationProvider, IILDataProvider
+    {
+        private readonly HostDatabase database;
+
+        public FastOnStart(HostDatabase database)
+        {
+            this.database = database;
+        }
+
+        public string Headline => database.Headline;
+        public string OEMName => database.OEMName;
+        public string GlobalContext => database.GlobalContext;
+        public DatabaseType DatabaseType => database.DatabaseType;
+        public BusSystem BusSystem => database.BusSystem;
+        public bool ShowEnabledCheckbox => database.ShowEnabledCheckbox;
+        public bool ShowPresets => database.ShowPresets;
+        public bool ProxyEnabled => database.ProxyEnabled;
+        public ItemType GetItemType(int layer) => database.GetItemType(layer);
+        public TopLevelItem[] GetTopLevelItems() => database.GetTopLevelItems();
+
+        public PropertyDefinitionBase[] GetPropertyDefinitionsForItems(int layer)
+        {
+            PropertyDefinitionBase[] definitions = database.GetPropertyDefinitionsForItems(layer);
+            return layer != 2 ? definitions : definitions.Concat(new[]
+            {
+                new NumericalPropertyDefinition
+                {
+                    displayName = "Fast on Start", attributeName = "GenMsgFastOnStart", dataType = NumericalPropertyType.Enum, maxValue = 1,
+                    category = "Timing", columnIdx = -1, comment = "", unit = "", symbolicValues = new[]
+                    {
+                        new SymbolValuePair { value = 0, symbolicValue = "No" }, new SymbolValuePair { value = 1, symbolicValue = "Yes" },
+                    },
+                },
+            }).ToArray();
+        }
+
+        public InteractionLayerItem[] GetItems(int layer, string parentName)
+        {
+            InteractionLayerItem[] items = database.GetItems(layer, parentName);
+            if (layer == 2)
+                for (int i = 0; i < items.Length; i++)
+                    items[i].properties = items[i].properties.Concat(new[]
+                    {
+                        new NumericalProperty { name = "GenMsgFastOnStart", databaseValue = 1, isDbValueValid = true, isDbPropertyDefined = true },
+                    }).ToArray();
+            return items;
+        }
     }
 
     /// <summary>

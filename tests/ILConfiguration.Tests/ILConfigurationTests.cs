@@ -356,5 +356,25 @@ namespace Vector.CANoe.ILConfiguration.Tests
         }
 
         #endregion
+
+        #region Issue 7: the preset and a second enum attribute
+
+        [Fact]
+        public void PresetPutsASecondEnumAttributeBackToItsDefault()
+        {
+            host.Show(w =>
+            {
+                w.Select(w.Frames, "EngineStatus");
+                w.Part<ToolStrip>("toolStrip").Items.Cast<ToolStripItem>().Single(i => i.Text == "Cyclic, 100 ms").PerformClick();
+                w.Part<Button>("okButton").PerformClick();
+            }, config: new FastOnStart(host.Database));
+
+            string[] names = { "GenMsgILSupport", "GenMsgSendType", "GenMsgCycleTime", "GenMsgFastOnStart" };
+            Assert.Equal(new[] { "GenMsgILSupport=1!", "GenMsgSendType=1!", "GenMsgCycleTime=100!", "GenMsgFastOnStart=0!" },
+                host.Component.GetDataProvider().GetItems(2, "Engine")[1].properties.OfType<NumericalProperty>()
+                    .Where(p => names.Contains(p.name)).Select(p => p.name + "=" + p.proxyValue + (p.isProxyValueValid ? "!" : "")));
+        }
+
+        #endregion
     }
 }

@@ -1,3 +1,4 @@
+using System;
 using Vector.CANoe.ILConfiguration.Model;
 using Vector.CANoe.ILConfiguration.UnboundGrids;
 
@@ -34,7 +35,7 @@ namespace Vector.CANoe.ILConfiguration.GUI
                 {
                     if (!prop.IsDefault)
                     {
-                        prop.Value = prop.Configuration.DefaultValue;
+                        prop.Value = prop.Configuration.HasSymbolicValues ? Convert.ToInt32(prop.Configuration.DefaultValue) : prop.Configuration.DefaultValue;
                     }
                 }
             }
