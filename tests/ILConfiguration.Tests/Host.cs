@@ -122,50 +122,46 @@ namespace Vector.CANoe.ILConfiguration.Tests
         }
     }
 
-    /// <summary>The host's configuration with another OEM name, no Enabled box and no presets.</summary>
-    internal sealed class OtherOem : IILConfigurationProvider
+    /// <summary>The host's providers over its database; a test's host changes what differs.</summary>
+    internal abstract class WrappedDatabase : IILConfigurationProvider, IILDataProvider
     {
-        private readonly HostDatabase database;
+        protected readonly HostDatabase database;
 
-        public OtherOem(HostDatabase database)
+        protected WrappedDatabase(HostDatabase database)
         {
             this.database = database;
         }
 
         public string Headline => database.Headline;
-        public string OEMName => "OtherOEM";
+        public virtual string OEMName => database.OEMName;
         public string GlobalContext => database.GlobalContext;
         public DatabaseType DatabaseType => database.DatabaseType;
         public BusSystem BusSystem => database.BusSystem;
-        public bool ShowEnabledCheckbox => false;
-        public bool ShowPresets => false;
+        public virtual bool ShowEnabledCheckbox => database.ShowEnabledCheckbox;
+        public virtual bool ShowPresets => database.ShowPresets;
+        public bool ProxyEnabled => database.ProxyEnabled;
         public ItemType GetItemType(int layer) => database.GetItemType(layer);
-        public PropertyDefinitionBase[] GetPropertyDefinitionsForItems(int layer) => database.GetPropertyDefinitionsForItems(layer);
+        public virtual PropertyDefinitionBase[] GetPropertyDefinitionsForItems(int layer) => database.GetPropertyDefinitionsForItems(layer);
         public TopLevelItem[] GetTopLevelItems() => database.GetTopLevelItems();
+        public virtual InteractionLayerItem[] GetItems(int layer, string parentName) => database.GetItems(layer, parentName);
+    }
+
+    /// <summary>The host's database with another OEM name, no Enabled box and no presets.</summary>
+    internal sealed class OtherOem : WrappedDatabase
+    {
+        public OtherOem(HostDatabase database) : base(database) { }
+
+        public override string OEMName => "OtherOEM";
+        public override bool ShowEnabledCheckbox => false;
+        public override bool ShowPresets => false;
     }
 
     /// <summary>The host's database with a second enum attribute on frames, GenMsgFastOnStart = 1 on each.</summary>
-    internal sealed class FastOnStart : IILConfigurationProvider, IILDataProvider
+    internal sealed class FastOnStart : WrappedDatabase
     {
-        private readonly HostDatabase database;
+        public FastOnStart(HostDatabase database) : base(database) { }
 
-        public FastOnStart(HostDatabase database)
-        {
-            this.database = database;
-        }
-
-        public string Headline => database.Headline;
-        public string OEMName => database.OEMName;
-        public string GlobalContext => database.GlobalContext;
-        public DatabaseType DatabaseType => database.DatabaseType;
-        public BusSystem BusSystem => database.BusSystem;
-        public bool ShowEnabledCheckbox => database.ShowEnabledCheckbox;
-        public bool ShowPresets => database.ShowPresets;
-        public bool ProxyEnabled => database.ProxyEnabled;
-        public ItemType GetItemType(int layer) => database.GetItemType(layer);
-        public TopLevelItem[] GetTopLevelItems() => database.GetTopLevelItems();
-
-        public PropertyDefinitionBase[] GetPropertyDefinitionsForItems(int layer)
+        public override PropertyDefinitionBase[] GetPropertyDefinitionsForItems(int layer)
         {
             PropertyDefinitionBase[] definitions = database.GetPropertyDefinitionsForItems(layer);
             return layer != 2 ? definitions : definitions.Concat(new[]
@@ -181,7 +177,7 @@ namespace Vector.CANoe.ILConfiguration.Tests
             }).ToArray();
         }
 
-        public InteractionLayerItem[] GetItems(int layer, string parentName)
+        public override InteractionLayerItem[] GetItems(int layer, string parentName)
         {
             InteractionLayerItem[] items = database.GetItems(layer, parentName);
             if (layer == 2)
