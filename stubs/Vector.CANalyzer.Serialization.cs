@@ -1,6 +1,7 @@
 // Stand-in for the host application's serialization API (namespace Vector.CANalyzer.Serialization).
 // The host writes a SerializationVersion under the name "SerializationVersion" beside what a
-// component's GetObjectData writes.
+// component's GetObjectData writes, and on load hands its IApplication as the StreamingContext's
+// Context.
 using System;
 
 namespace Vector.CANalyzer.Serialization

@@ -67,6 +67,13 @@ namespace Vector.CANoe.TestConfigurationSetup
 			{
 				components.Dispose();
 			}
+			// The listed configurations outlive this control; they are let go before the list
+			// view is disposed with its items.
+			if (disposing)
+			{
+				foreach (ListViewItem item in this.mListTestConfigurations.Items)
+					(item.Tag as TestConfigurationComponent).TestFlowChanged -= this.TestConfiguration_TestFlowChanged;
+			}
 			base.Dispose(disposing);
 		}
 

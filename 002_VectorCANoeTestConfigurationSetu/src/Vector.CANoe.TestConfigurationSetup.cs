@@ -39,8 +39,9 @@ namespace Vector.CANoe.TestConfigurationSetup
         /// </summary>
         public TestConfigurationSetup(SerializationInfo info, StreamingContext context)
         {
-            // The serialized data is ignored, because GetObjectData writes nothing; Application
-            // therefore stays null on a deserialized instance, and HelpRequested would then fail.
+            // The serialized data is ignored, because GetObjectData writes nothing; the host hands
+            // its application in the context, as the other constructor receives it.
+            Application = context.Context as IApplication;
             Init();
         }
 

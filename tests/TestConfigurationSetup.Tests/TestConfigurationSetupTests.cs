@@ -318,7 +318,7 @@ namespace Vector.CANoe.TestConfigurationSetup.Tests
         public void ComponentSurvivesSaveAndLoad()
         {
             SerializationInfo info = new SerializationInfo(typeof(TestConfigurationSetup), new FormatterConverter());
-            StreamingContext context = new StreamingContext(StreamingContextStates.File);
+            StreamingContext context = new StreamingContext(StreamingContextStates.File, host);
             host.Setup.GetObjectData(info, context);
             info.AddValue("SerializationVersion", new SerializationVersion(1, 0, 0));
 
@@ -327,6 +327,8 @@ namespace Vector.CANoe.TestConfigurationSetup.Tests
             loaded.NativeTestConfigurationAdded(new TestConfigurationComponent(7, "Body"));
             ListView list = (ListView)loaded.Control.Controls.Find("mListTestConfigurations", true).Single();
             Assert.Equal("Body", list.Items.Cast<ListViewItem>().Single().Text);
+            Assert.True(loaded.HelpRequested());
+            Assert.Equal(new[] { "help 231" }, host.Calls);
             loaded.Dispose();
         }
 
