@@ -69,8 +69,9 @@ namespace Vector.CANoe.ILConfiguration
 
         public void ShowWindow(System.IntPtr hParent, IILConfigurationProvider clientConfigProvider, IILDataProvider clientDataProvider, IILHelp helpProvider)
         {
-            // guiSettings is passed by ref so the window works on the component's own settings
-            // object.
+            // The window of an earlier call is disposed before it is replaced. guiSettings is
+            // passed by ref so the window works on the component's own settings object.
+            this.Dispose();
             this.mainWindow = new MainWindow(ref this.guiSettings);
             this.parentWindow = NativeWindow.FromHandle(hParent);
 
@@ -83,6 +84,7 @@ namespace Vector.CANoe.ILConfiguration
 
         public void ShowWindow(System.IntPtr hParent, IILConfigurationProvider clientConfigProvider, IILDataProvider clientDataProvider, IILHelp helpProvider, string ecuName)
         {
+            this.Dispose();
             this.mainWindow = new MainWindow(ref this.guiSettings);
             this.parentWindow = NativeWindow.FromHandle(hParent);
 
@@ -112,8 +114,7 @@ namespace Vector.CANoe.ILConfiguration
         }
 
         /// <summary>
-        /// Only the most recent window is disposed, because each ShowWindow call replaces the
-        /// reference.
+        /// Disposes the most recent window; each ShowWindow call disposes the one before.
         /// </summary>
         public void Dispose()
         {

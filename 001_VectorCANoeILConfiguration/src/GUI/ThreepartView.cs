@@ -610,9 +610,9 @@ namespace Vector.CANoe.ILConfiguration.GUI
       this.mGUISettings.guiSettingsDbc.propertyGridSize = this.propertyTableLayoutPanel.Width;
       this.mGUISettings.guiSettingsDbc.isPropertyGridExpanded = this.expandableSplitter.Expanded;
       this.mGUISettings.guiSettingsDbc.isBottomPanelExpanded = this.expandablePanel.Expanded;
-      // This saves the remembered expanded distance, not the current SplitterDistance, so a
-      // collapsed panel still stores its expanded height.
-      this.mGUISettings.guiSettingsDbc.bottomPanelSize = this.mLastHorzSplitterDistance;
+      // A collapsed panel saves the remembered expanded distance, so it still stores its
+      // expanded height; an expanded one saves the current SplitterDistance.
+      this.mGUISettings.guiSettingsDbc.bottomPanelSize = this.expandablePanel.Expanded ? this.splitContainer.SplitterDistance : this.mLastHorzSplitterDistance;
 
       // Column layouts are keyed by the provider's OEM name, so they are skipped when no provider
       // has been set by Init.
