@@ -38,8 +38,8 @@ namespace Vector.CANoe.ILConfiguration.Model
             {
                 case NumericalPropertyType.Int:
                     //double -> int
-                    int? intValue = modelPropertyValue.HasValue ? (int?)modelPropertyValue.GetValueOrDefault() : null;
-                    int? dbIntValue = dbValue.HasValue ? (int?)dbValue.GetValueOrDefault() : null;
+                    int? intValue = (int?)modelPropertyValue;
+                    int? dbIntValue = (int?)dbValue;
                     modelProperty = new PropertyInt(intValue, dbIntValue, false);
                     break;
 
@@ -65,15 +65,15 @@ namespace Vector.CANoe.ILConfiguration.Model
 
                 case NumericalPropertyType.Enum:
                     //double -> int
-                    int? enumValue = modelPropertyValue.HasValue ? (int?)modelPropertyValue.GetValueOrDefault() : null;
-                    int? dbEnumValue = dbValue.HasValue ? (int?)dbValue.GetValueOrDefault() : null;
+                    int? enumValue = (int?)modelPropertyValue;
+                    int? dbEnumValue = (int?)dbValue;
                     modelProperty = new PropertyEnum(enumValue, dbEnumValue);
                     break;
 
                 case NumericalPropertyType.Hex:
                     //double -> int
-                    int? hexValue = modelPropertyValue.HasValue ? (int?)modelPropertyValue.GetValueOrDefault() : null;
-                    int? dbHexValue = dbValue.HasValue ? (int?)dbValue.GetValueOrDefault() : null;
+                    int? hexValue = (int?)modelPropertyValue;
+                    int? dbHexValue = (int?)dbValue;
                     modelProperty = new PropertyInt(hexValue, dbHexValue, true);
                     break;
 
@@ -176,7 +176,7 @@ namespace Vector.CANoe.ILConfiguration.Model
                     string strValueModelProperty = modelPropertyValue as string;
                     if (strValueModelProperty != null)
                     {
-                        int intValueModelProperty = ConversionHelper.StringToHex(modelPropertyValue as string);
+                        int intValueModelProperty = ConversionHelper.StringToHex(strValueModelProperty);
                         modelProperty = new PropertyInt(intValueModelProperty, (int?)dbValue, true);
                     }
                     else
@@ -378,11 +378,10 @@ namespace Vector.CANoe.ILConfiguration.Model
                         }
                     }
 
-                    int vl = this.value.GetValueOrDefault();
-                    // Because of the HasValue check this is true only for a present value that
-                    // equals the default. The int is compared with the double default, so 3
-                    // matches 3.0, but a default of 3.5 never matches any int.
-                    return vl == ((NumericalPropertyDefinitionWrapper)this.Configuration).wrappedProperty.defaultValue && this.value.HasValue;
+                    // True only for a present value that equals the default. The int is compared
+                    // with the double default, so 3 matches 3.0, but a default of 3.5 never matches
+                    // any int.
+                    return this.value == ((NumericalPropertyDefinitionWrapper)this.Configuration).wrappedProperty.defaultValue;
                 }
             }
 
@@ -396,11 +395,8 @@ namespace Vector.CANoe.ILConfiguration.Model
                         return false;
                     }
 
-                    int mdlValue = this.value.GetValueOrDefault();
-                    int dbValue = this.databaseValue.GetValueOrDefault();
-                    // A present value with no database value always counts as dirty, even 0, which
-                    // GetValueOrDefault would otherwise equate with a missing database value.
-                    return mdlValue != dbValue || !this.databaseValue.HasValue;
+                    // A present value with no database value always counts as dirty, even 0.
+                    return this.value != this.databaseValue;
                 }
             }
         }
@@ -453,10 +449,9 @@ namespace Vector.CANoe.ILConfiguration.Model
                         }
                     }
 
-                    bool vl = this.value.GetValueOrDefault();
                     // A default counts as true only when it is greater than zero, so a default of
                     // -1 counts as false here.
-                    return vl == (((NumericalPropertyDefinitionWrapper)this.Configuration).wrappedProperty.defaultValue > 0.0) && this.value.HasValue;
+                    return this.value == (((NumericalPropertyDefinitionWrapper)this.Configuration).wrappedProperty.defaultValue > 0.0);
                 }
             }
 
@@ -469,9 +464,7 @@ namespace Vector.CANoe.ILConfiguration.Model
                         return false;
                     }
 
-                    bool mdlValue = this.value.GetValueOrDefault();
-                    bool dbValue = this.databaseValue.GetValueOrDefault();
-                    return mdlValue != dbValue || !this.databaseValue.HasValue;
+                    return this.value != this.databaseValue;
                 }
             }
         }
@@ -591,10 +584,9 @@ namespace Vector.CANoe.ILConfiguration.Model
                         }
                     }
 
-                    double vl = this.value.GetValueOrDefault();
                     // Exact double equality, so a value that differs only by rounding, or NaN, is
                     // never the default.
-                    return vl == ((NumericalPropertyDefinitionWrapper)this.Configuration).wrappedProperty.defaultValue && this.value.HasValue;
+                    return this.value == ((NumericalPropertyDefinitionWrapper)this.Configuration).wrappedProperty.defaultValue;
                 }
             }
 
@@ -607,10 +599,8 @@ namespace Vector.CANoe.ILConfiguration.Model
                         return false;
                     }
 
-                    double mdlValue = this.value.GetValueOrDefault();
-                    double dbValue = this.databaseValue.GetValueOrDefault();
                     // A NaN value always counts as dirty, because NaN never equals anything.
-                    return mdlValue != dbValue || !this.databaseValue.HasValue;
+                    return this.value != this.databaseValue;
                 }
             }
         }
@@ -663,8 +653,7 @@ namespace Vector.CANoe.ILConfiguration.Model
                         }
                     }
 
-                    int vl = this.value.GetValueOrDefault();
-                    return vl == ((NumericalPropertyDefinitionWrapper)this.Configuration).wrappedProperty.defaultValue && this.value.HasValue;
+                    return this.value == ((NumericalPropertyDefinitionWrapper)this.Configuration).wrappedProperty.defaultValue;
                 }
             }
 
@@ -677,9 +666,7 @@ namespace Vector.CANoe.ILConfiguration.Model
                         return false;
                     }
 
-                    int mdlValue = this.value.GetValueOrDefault();
-                    int dbValue = this.databaseValue.GetValueOrDefault();
-                    return mdlValue != dbValue || !this.databaseValue.HasValue;
+                    return this.value != this.databaseValue;
                 }
             }
         }
