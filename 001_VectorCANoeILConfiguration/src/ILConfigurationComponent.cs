@@ -11,7 +11,7 @@ namespace Vector.CANoe.ILConfiguration
     /// Hosted component that keeps only GUI settings across serialization. Each ShowWindow call
     /// creates a new window.
     /// </summary>
-    [RequiredApplicationVersion((short)82)]
+    [RequiredApplicationVersion(82)]
     [Serializable]
     [Versionable(1, 0, 0)]
     public class ILConfigurationComponent

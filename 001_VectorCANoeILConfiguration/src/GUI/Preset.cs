@@ -65,7 +65,7 @@ namespace Vector.CANoe.ILConfiguration.GUI
         public IEnumerable<Preset> GetPresets(DatabaseType type)
         {
             // Returns a lazy filter that omits presets for other database types.
-            return this.presets.Where(new Func<Preset, bool>(p => p.supportedType == type));
+            return this.presets.Where(p => p.supportedType == type);
         }
     }
 }
