@@ -527,7 +527,7 @@ namespace Vector.CANoe.ILConfiguration.GUI
     }
 
     /// <summary>
-    /// Executes the given cmd ma command.
+    /// Executes the given command.
     /// </summary>
     /// <param name="cmd">
     /// The command which should be executed.
@@ -540,9 +540,9 @@ namespace Vector.CANoe.ILConfiguration.GUI
         ViewGridItem vgi;
         // The command applies to the selection of whichever grid was entered last. Items for which
         // CanExecute is false are skipped silently.
-        foreach (IGridItem id in this.mLastFocusedGrid.SelectedItems)
+        foreach (IGridItem item in this.mLastFocusedGrid.SelectedItems)
         {
-          vgi = id as ViewGridItem;
+          vgi = item as ViewGridItem;
 
           // Execute command only if it's executable
           if (cmd.CanExecute(vgi))
