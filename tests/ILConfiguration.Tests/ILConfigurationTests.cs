@@ -24,7 +24,7 @@ namespace Vector.CANoe.ILConfiguration.Tests
             host.Dispose();
         }
 
-        #region Issue 3: the window, its edits and Dispose
+        #region The window, its edits and Dispose
 
         [Fact]
         public void WindowListsTheFramesOfEveryNodeAndShowsTheSelectedItem()
@@ -129,7 +129,7 @@ namespace Vector.CANoe.ILConfiguration.Tests
 
         #endregion
 
-        #region Issue 4: commands, presets, help, result and layout
+        #region Commands, presets, help, result and layout
 
         [Fact]
         public void ContextMenuOfBothGridsResetsTheSelectedRows()
@@ -357,7 +357,7 @@ namespace Vector.CANoe.ILConfiguration.Tests
 
         #endregion
 
-        #region Issue 7: the preset and a second enum attribute
+        #region The preset and a second enum attribute
 
         [Fact]
         public void PresetPutsASecondEnumAttributeBackToItsDefault()
